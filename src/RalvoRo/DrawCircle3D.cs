@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using RalvoRo.NDMath;
-using RalvoRo.NDTool;
 using UnityEngine;
 
 namespace RalvoRo

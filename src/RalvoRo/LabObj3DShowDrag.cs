@@ -30,7 +30,7 @@ namespace RalvoRo
         public void SetModel(Transform trans)
         {
             modelTransform = trans;
-            euler = new Vector2(modelTransform.localEulerAngles.x, modelTransform.localEulerAngles.y);
+            euler = new Vector2(modelTransform.localEulerAngles.y, modelTransform.localEulerAngles.x);
             targetOrgRot = modelTransform.localRotation;
         }
 
@@ -88,9 +88,7 @@ namespace RalvoRo
             if (!bEnter)
             {
                 HorizontalRotation = false;
-                // euler.y feeds the pitch argument of Quaternion.Euler, yet it is restored from
-                // the original rotation's y (yaw) angle.
-                euler = new Vector2(euler.x, targetOrgRot.eulerAngles.y);
+                euler = new Vector2(euler.x, targetOrgRot.eulerAngles.x);
                 //转回去
             }
         }
@@ -109,7 +107,7 @@ namespace RalvoRo
                 HorizontalRotation = false;
                 VerticalRotation = false;
                 //转回去
-                euler = new Vector2(euler.x, targetOrgRot.eulerAngles.y);
+                euler = new Vector2(euler.x, targetOrgRot.eulerAngles.x);
             }
         }
     }

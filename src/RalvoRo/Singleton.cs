@@ -1,0 +1,22 @@
+namespace RalvoRo
+{
+    /// <summary>
+    /// 单例，第一次使用时创建
+    /// </summary>
+    public class Singleton<T> where T : class, new()
+    {
+        private static T instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new T();
+                }
+                return instance;
+            }
+        }
+    }
+}
