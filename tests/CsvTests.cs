@@ -6,6 +6,7 @@ using Xunit;
 
 public class CsvTests
 {
+#pragma warning disable CS0649
     class Record
     {
         public int id;
@@ -20,6 +21,7 @@ public class CsvTests
     {
         public DateTime when;
     }
+#pragma warning restore CS0649
 
     static CsvRow Row(params string[] cells)
     {
