@@ -49,9 +49,13 @@ namespace UnityEngine
                 Host.objects.Remove(prefab);
                 foreach (string line in text.Split('\n'))
                 {
-                    Type componentType = typeof(Object).Assembly.GetType("UnityEngine." + line.TrimEnd().TrimEnd(':'));
-                    if (line.TrimEnd().EndsWith(":") && !line.StartsWith(" ") && componentType != null
-                        && typeof(Component).IsAssignableFrom(componentType) && componentType != typeof(Transform))
+                    string header = line.TrimEnd();
+                    if (!header.EndsWith(":") || line.StartsWith(" "))
+                    {
+                        continue;
+                    }
+                    Type componentType = typeof(Object).Assembly.GetType("UnityEngine." + header.TrimEnd(':'));
+                    if (componentType != null && typeof(Component).IsAssignableFrom(componentType) && componentType != typeof(Transform))
                     {
                         prefab.AddComponent(componentType);
                     }
@@ -106,9 +110,14 @@ namespace UnityEngine
         /// </summary>
         public T LoadAsset<T>(string name) where T : Object
         {
+            if (unloaded)
+            {
+                return null;
+            }
+            string key = name.ToLower();
             foreach (KeyValuePair<string, string> asset in assets)
             {
-                if (!unloaded && (asset.Key == name.ToLower() || Path.GetFileNameWithoutExtension(asset.Key) == name.ToLower()))
+                if (asset.Key == key || Path.GetFileNameWithoutExtension(asset.Key) == key)
                 {
                     return Resources.CreateAsset(asset.Key, asset.Value, typeof(T)) as T;
                 }

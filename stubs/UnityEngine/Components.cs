@@ -144,8 +144,12 @@ namespace UnityEngine
                 float along = Vector3.Dot(toCenter, dir);
                 float r = sphere.worldRadius;
                 float gap = r * r - (Vector3.Dot(toCenter, toCenter) - along * along);
-                float distance = along - (float)Math.Sqrt(Math.Max(gap, 0));
-                if (gap >= 0 && distance >= 0)
+                if (gap < 0)
+                {
+                    continue;
+                }
+                float distance = along - (float)Math.Sqrt(gap);
+                if (distance >= 0)
                 {
                     hits.Add(new RaycastHit { collider = sphere, point = origin + dir * distance });
                 }
