@@ -933,7 +933,7 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 		euler.y = Mathf.Repeat(euler.y + 180, 360) - 180;
 
 		this._bDoubleClick = true;
-		ResetVisualAngle();
+		this.LookNullObject();
 
 		this.RestCameraZoom();
 

@@ -185,6 +185,15 @@ public class FreeCameraControllerTests : LabSceneTest
         controller.LookNullObject();
         Host.Frame(30);
         AssertNear(Vector3.zero, Pivot);
+
+        // After ResetCameraAngle a new pair still gives back the field of view set before it.
+        controller.ResetCameraAngle();
+        Host.Frame(30);
+        camera.fieldOfView = 50;
+        controller.LookAtObject(lamp.transform);
+        controller.LookAtObject(lamp.transform);
+        Host.Frame(30);
+        Assert.Equal(50, camera.fieldOfView);
     }
 #pragma warning restore CS0618
 
