@@ -415,7 +415,7 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 				}
 			}
 
-			bScaleCamera = this.dx != 0 || this.dy != 0;
+			bScaleCamera |= this.dx != 0 || this.dy != 0;
 			dx = dx * thetaSpeed * 0.05f;
 			dy = -dy * phiSpeed * 0.05f;
 

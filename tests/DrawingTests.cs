@@ -42,6 +42,13 @@ public class DrawingTests : LabSceneTest
         }
         AssertNear(new Vector3(1, -1.7320508f, 0), line.GetPosition(line.positionCount - 1), 1e-3f);
 
+        // A ring that starts just inside the limit and leaves after one point, toward a smaller
+        // sphere at the center: the kept point is dropped and the arc is the hit point alone.
+        Sphere(Vector3.zero, 0.5f);
+        circle.DoDraw(new Vector3(-1.98f, -2, 0), 2);
+        Assert.Equal(1, line.positionCount);
+        Assert.Equal(0.5f, line.GetPosition(0).magnitude, 3);
+
         circle.ClearCircle();
         Assert.Equal(0, line.positionCount);
     }

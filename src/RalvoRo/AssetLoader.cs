@@ -81,9 +81,8 @@ namespace RalvoRo
                 int length = strs.Length;
                 for (int i = 0; i != length; i++)
                 {
-                    // A substring match, so the first asset name containing pathname wins, even if
-                    // other names also contain it.
-                    if (strs[i].Contains(pathname))//寻找当前bundle中每一个图片名称
+                    // Only the asset whose file name, without folder and extension, is pathname.
+                    if (System.IO.Path.GetFileNameWithoutExtension(strs[i]) == pathname)//寻找当前bundle中每一个图片名称
                     {
                         string goname = strs[i];//当前图片名称
                         // Strips the folder and extension: "assets/ui/icon.png" becomes "icon".

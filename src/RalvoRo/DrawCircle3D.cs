@@ -107,7 +107,7 @@ namespace RalvoRo
                     float hitDistance = Vector3.Distance(hitPoint , _tLimitCenter.position);
                     // Drops up to five trailing points lying farther from the center than the hit,
                     // so the arc ends cleanly at the hit point.
-                    for(var j = 0 ; j < 5 ; j++)
+                    for(var j = 0 ; j < 5 && _Points.Count > 0 ; j++)
                     {
                         if (Vector3.Distance(_Points[_Points.Count-1] , _tLimitCenter.position) > hitDistance)
                         {

@@ -66,11 +66,11 @@ namespace RalvoRo
             {
 
                 float minDistance = float.MaxValue;
-                Vector3 hitPoint = StartPoint;
+                Vector3 hitPoint = EndPoint;
                 
                 // Only colliders tagged "SphereLuoLunZi" count. Of those, the one closest to
-                // posCircleCenter wins. If none match, StartPoint is returned, whereas no hits at
-                // all returns EndPoint.
+                // posCircleCenter wins. If none match, EndPoint is returned, as with no hits at
+                // all.
                 foreach(var result in results)
                 {
                     string strlabel = result.collider.tag;

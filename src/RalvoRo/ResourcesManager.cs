@@ -49,7 +49,10 @@ namespace RalvoRo
                 {
                     lock (instanceLock)
                     {
-                        instance = new ResourcesManager();
+                        if (instance == null)
+                        {
+                            instance = new ResourcesManager();
+                        }
                     }
                 }
                 return instance;
@@ -143,9 +146,19 @@ namespace RalvoRo
         private void GetConfigs(string configPath, ref Dictionary<string, string> dict)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(LabResources));
-            System.Xml.XmlReader reader = System.Xml.XmlReader.Create(configPath);
-            LabResources labResources = serializer.Deserialize(reader) as LabResources;
-            reader.Close();
+            LabResources labResources;
+            using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(configPath))
+            {
+                try
+                {
+                    labResources = serializer.Deserialize(reader) as LabResources;
+                }
+                catch (InvalidOperationException e)
+                {
+                    U3DUtil.LogAppError(string.Format("ResourcesManager GetConfigs {0} is not a valid config. {1}", configPath, e.Message));
+                    return;
+                }
+            }
 
             if (dict != null)
             {
@@ -247,13 +260,12 @@ namespace RalvoRo
             }
 
             GameObject obj = Resources.Load(path, typeof(GameObject)) as GameObject;
-            if (obj == null)
+            if (obj == null || obj.GetComponent<ParticleSystem>() == null)
             {
                 U3DUtil.LogAppError(string.Format("找不到 Id = {0} 的粒子系统！", particleSystemId));
                 return null;
             }
 
-            // This is null if the prefab's root object has no ParticleSystem.
             return UnityEngine.Object.Instantiate(obj).GetComponent<ParticleSystem>();
         }
 
@@ -328,7 +340,7 @@ namespace RalvoRo
 
             if (string.IsNullOrEmpty(colorStr))
             {
-                return new Color(255, 255, 255, 255);
+                return new Color(1, 1, 1, 1);
             }
 
             return HexToColor(colorStr);
