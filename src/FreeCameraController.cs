@@ -80,10 +80,10 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 		{
 			Instance = this;
 		}
-        var highliter = GetComponentInChildren<HighlightingSystem.HighlightingRenderer>();
-		if (highliter)
+        var highlighter = GetComponentInChildren<HighlightingSystem.HighlightingRenderer>();
+		if (highlighter)
 		{
-			highliter.enabled = false;
+			highlighter.enabled = false;
 		}
 	}
 
@@ -117,7 +117,7 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 
 		MsgReceiverExtent.RegisterMsgByChannel(this, MsgChannel.VLModelChannel, "CameraViewState", this.CameraViewChangeMsg);
 
-		MsgReceiverExtent.RegisterMsgLabAction((RalvoRo.LabEvent.IMsgReceiver)this,
+		MsgReceiverExtent.RegisterMsgLabAction(this,
 				"*",
 				this.OnLabObjectAction);
 
@@ -574,14 +574,13 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 
 		// Exact equality, so the look-at point counts as settled only once Lerp has reached it;
 		// until then CameraViewChanged is sent every frame.
-		bool flag1 = Vector3.Equals(targetPos, targetLookAt);
+		bool bPosSettled = Vector3.Equals(targetPos, targetLookAt);
 		float dots = Quaternion.Dot(transform.rotation, targetRot);
 
 		// Both 1 and -1 are accepted because q and -q describe the same rotation.
-		bool flag2 = Mathf.Approximately(dots, 1.0f) || Mathf.Approximately(dots, -1.0f);
-		bool flag3 = Mathf.Approximately(camOriginView, _Camera.fieldOfView);
+		bool bRotSettled = Mathf.Approximately(dots, 1.0f) || Mathf.Approximately(dots, -1.0f);
 
-		if (!flag1 || !flag2)
+		if (!bPosSettled || !bRotSettled)
 		{
 			RalvoRo.LabEvent.MsgSenderExtent.SendMsgLabAction(this, "CameraViewChanged", null);
 		}
@@ -635,16 +634,16 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 	/// Linear in the field of view: 25 gives 10, 52.5 gives 15, 80 gives 20; values outside 25..80
 	/// are not clamped.
 	/// </summary>
-	void SetMoveSpeed(float fildOfView)
+	void SetMoveSpeed(float fieldOfView)
 	{
 		//移动速度从10-20
-		moveSpeed = 10 + (((fildOfView - 25) / (80 - 25)) * 10);
+		moveSpeed = 10 + (((fieldOfView - 25) / (80 - 25)) * 10);
 	}
 
 	/// <summary>
 	/// 重置缩放比例
 	/// </summary>
-	void RestCameraZoom()
+	void ResetCameraZoom()
 	{
 		foreach (Camera _camera in _scaleCamera)
 		{
@@ -680,7 +679,7 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 			{
 				//视角为60
 				bScaleCamera = true;
-				RestCameraZoom();
+				ResetCameraZoom();
 			}
 			LookNullObject();
 			if (!bScaleCamera)
@@ -696,7 +695,7 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 		else
 		{
 			cameraFieldOfView = gameObject.GetComponent<Camera>().fieldOfView;
-			RestCameraZoom();
+			ResetCameraZoom();
 		}
 		_bDoubleClick = true;
 
@@ -727,7 +726,7 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 			{
 				//视角为60
 				bScaleCamera = true;
-				RestCameraZoom();
+				ResetCameraZoom();
 			}
 			LookNullObject();
 			if (!bScaleCamera)
@@ -743,7 +742,7 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 		else
 		{
 			cameraFieldOfView = gameObject.GetComponent<Camera>().fieldOfView;
-			RestCameraZoom();
+			ResetCameraZoom();
 		}
 		_bDoubleClick = true;
 
@@ -935,7 +934,7 @@ public class FreeCameraController : MonoBehaviour, RalvoRo.LabEvent.IMsgReceiver
 		this._bDoubleClick = true;
 		this.LookNullObject();
 
-		this.RestCameraZoom();
+		this.ResetCameraZoom();
 
 		this.m_isCameraChange = false;
 	}
