@@ -84,14 +84,14 @@ namespace RalvoRo
                     // Only the asset whose file name, without folder and extension, is pathname.
                     if (System.IO.Path.GetFileNameWithoutExtension(strs[i]) == pathname)//寻找当前bundle中每一个图片名称
                     {
-                        string goname = strs[i];//当前图片名称
+                        string assetPath = strs[i];//当前图片名称
                         // Strips the folder and extension: "assets/ui/icon.png" becomes "icon".
                         // This assumes the name contains a '.' after its last '/'.
-                        string goright = goname.Substring(goname.LastIndexOf('/') + 1, goname.LastIndexOf('.') - goname.LastIndexOf('/') - 1).ToLower();
-                        temp = bundle.LoadAsset<T>(goright);
+                        string assetName = assetPath.Substring(assetPath.LastIndexOf('/') + 1, assetPath.LastIndexOf('.') - assetPath.LastIndexOf('/') - 1).ToLower();
+                        temp = bundle.LoadAsset<T>(assetName);
                         // Dictionary.Add throws if this short name was already loaded, so each
                         // name can be loaded only once.
-                        HadLoadRes.Add(goright , temp);
+                        HadLoadRes.Add(assetName , temp);
                         // Unloads the bundle after a single load. Unload(false) keeps the loaded
                         // asset alive, but the bundle cannot serve further loads.
                         bundle.Unload(false);

@@ -20,10 +20,10 @@ namespace RalvoRo
             {
                 var name = titleRow.Columns[i];
                 var str = dataRow.Columns[i];
-                var filed = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (filed != null)
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
                 {
-                    filed.SetValue(t, ParseRecordValue(filed.FieldType, str));
+                    field.SetValue(t, ParseRecordValue(field.FieldType, str));
                 }
             }
             return t;

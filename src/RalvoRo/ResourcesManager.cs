@@ -31,7 +31,7 @@ namespace RalvoRo
         private static readonly object instanceLock = new object();
 
         private Dictionary<string, string> particleSystemConfigDictionary;
-        private Dictionary<string, string> audioConfingDictionary;
+        private Dictionary<string, string> audioConfigDictionary;
 
         private Dictionary<string, string> brokenReasonDictionary;
 
@@ -62,7 +62,7 @@ namespace RalvoRo
         private ResourcesManager()
         {
             particleSystemConfigDictionary = new Dictionary<string, string>();
-            audioConfingDictionary = new Dictionary<string, string>();
+            audioConfigDictionary = new Dictionary<string, string>();
             brokenReasonDictionary = new Dictionary<string, string>();
 
             colorDictionary = new Dictionary<string, string>();
@@ -81,7 +81,7 @@ namespace RalvoRo
                 Path.Combine(Application.streamingAssetsPath, textConfigPath));
         }
 
-        private void LoadConfig(string particleConfig, string aduioConfig, string brokenReasonConfig, string colorConfig, string imgConfig, string textConfig)
+        private void LoadConfig(string particleConfig, string audioConfig, string brokenReasonConfig, string colorConfig, string imgConfig, string textConfig)
         {
             if (!string.IsNullOrEmpty(particleConfig) && File.Exists(particleConfig))
             {
@@ -92,13 +92,13 @@ namespace RalvoRo
                 U3DUtil.LogAppError("ResourcesManager LoadConfig particleConfig is null or file not exits. ");
             }
 
-            if (!string.IsNullOrEmpty(aduioConfig) && File.Exists(aduioConfig))
+            if (!string.IsNullOrEmpty(audioConfig) && File.Exists(audioConfig))
             {
-                GetConfigs(aduioConfig, ref audioConfingDictionary);
+                GetConfigs(audioConfig, ref audioConfigDictionary);
             }
             else
             {
-                U3DUtil.LogAppError("ResourcesManager LoadConfig aduioConfig is null or file not exits. ");
+                U3DUtil.LogAppError("ResourcesManager LoadConfig audioConfig is null or file not exits. ");
             }
 
             if (!string.IsNullOrEmpty(brokenReasonConfig) && File.Exists(brokenReasonConfig))
@@ -222,7 +222,7 @@ namespace RalvoRo
             if (clip == null)
             {
                 string path = string.Empty;
-                audioConfingDictionary.TryGetValue(audioId, out path);
+                audioConfigDictionary.TryGetValue(audioId, out path);
 
                 if (string.IsNullOrEmpty(path))
                 {
@@ -353,8 +353,8 @@ namespace RalvoRo
             byte br = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
             byte bg = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
             byte bb = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
-            byte cc = byte.Parse(hex.Substring(6, 2), System.Globalization.NumberStyles.HexNumber);
-            return new Color32(br, bg, bb, cc);
+            byte ba = byte.Parse(hex.Substring(6, 2), System.Globalization.NumberStyles.HexNumber);
+            return new Color32(br, bg, bb, ba);
         }
 
         /// <summary>
