@@ -79,8 +79,6 @@ namespace RalvoRo
             int nSlices = 200;
             float deltaAngle = IsClockwise ? -Mathf.PI*2 / nSlices : Mathf.PI*2/nSlices;
 
-            var OrgP = circle.Eval(0);    
-
             _Points.Clear();
             // Skips the limit check only when drawing counter-clockwise with a radius up to
             // 1/cos(π/8), about 1.082. Clockwise circles and larger radii are clipped.
@@ -135,12 +133,12 @@ namespace RalvoRo
             int nSlices = 40;
             float deltaAngle = Mathf.PI * 2f / nSlices;
 
-            Vector3 last = (Vector3)circle.Eval(0);
+            Vector3 last = circle.Eval(0);
             Color OrgColor = Gizmos.color;
             Gizmos.color = color;
             for (int i = 1; i <= nSlices; i++)
             {
-                Vector3 now = (Vector3)circle.Eval(i * deltaAngle);
+                Vector3 now = circle.Eval(i * deltaAngle);
                 Gizmos.DrawLine(last, now);
                 last = now;
             }
@@ -153,12 +151,12 @@ namespace RalvoRo
             int nSlices = 40;
             float deltaAngle = Mathf.PI * 2f / nSlices;
 
-            Vector3 last = (Vector3)circle.Eval(0);
+            Vector3 last = circle.Eval(0);
             Color OrgColor = Gizmos.color;
             Gizmos.color = color;
             for (int i = 1; i <= nSlices; i++)
             {
-                Vector3 now = (Vector3)circle.Eval(i * deltaAngle);
+                Vector3 now = circle.Eval(i * deltaAngle);
                 Gizmos.DrawLine(last, now);
                 last = now;
             }
