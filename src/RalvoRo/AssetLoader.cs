@@ -84,14 +84,10 @@ namespace RalvoRo
                     // Only the asset whose file name, without folder and extension, is pathname.
                     if (System.IO.Path.GetFileNameWithoutExtension(strs[i]) == pathname)//寻找当前bundle中每一个图片名称
                     {
-                        string assetPath = strs[i];//当前图片名称
-                        // Strips the folder and extension: "assets/ui/icon.png" becomes "icon".
-                        // This assumes the name contains a '.' after its last '/'.
-                        string assetName = assetPath.Substring(assetPath.LastIndexOf('/') + 1, assetPath.LastIndexOf('.') - assetPath.LastIndexOf('/') - 1).ToLower();
-                        temp = bundle.LoadAsset<T>(assetName);
+                        temp = bundle.LoadAsset<T>(pathname);
                         // Dictionary.Add throws if this short name was already loaded, so each
                         // name can be loaded only once.
-                        HadLoadRes.Add(assetName , temp);
+                        HadLoadRes.Add(pathname , temp);
                         // Unloads the bundle after a single load. Unload(false) keeps the loaded
                         // asset alive, but the bundle cannot serve further loads.
                         bundle.Unload(false);
